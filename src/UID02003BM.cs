@@ -100,6 +100,7 @@ public class UID02003BM : BLogic
 			objRetrieveEntity = new CriteriaRetrieve(typeof(ZUDATCDMEntity));
 			objRetrieveEntity.Top = 1;
 			objCondition = objRetrieveEntity.NewCondition();
+			objCondition.Equals("TABLE_NAME", _Entity.TABLE_NAME);
 			_DataPermission.TABLE_NAME    	= "ZUDATCDM";
             _DataPermission.AccessCondition(objCondition);
 
