@@ -232,6 +232,7 @@ namespace Ixlelin.UserPanel
             ////-----Init WebOption Section ------------------
             ZZSetting objSetting = new ZZSetting();
             objSetting.Trans = Trans;
+            objSetting.ZZLOGON_ID = ZZLOGON_ID;
 
             //-----Init Captions Section ------------------
             _Captions.LoadCaption();
