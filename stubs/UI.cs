@@ -233,8 +233,8 @@ namespace Ixlelin.Framework.UI
 	}
 
 	/// <summary>
-	/// The grid: the rows of stored query USQL_CODE for the signed-in user, PageSize rows a page,
-	/// each with a Pick button posting RETRIEVE:PICKUP with its PK_DATA; the Pointer_Value row is marked.
+	/// The grid: the rows of stored query USQL_CODE for the signed-in user, PageSize rows a page (the
+	/// page is posted back with the form), each with a Pick button posting RETRIEVE:PICKUP with its PK_DATA; the Pointer_Value row is marked.
 	/// </summary>
 	public class WebCellsPanel
 	{
@@ -298,10 +298,8 @@ namespace Ixlelin.Framework.UI
 			}
 			var rows = new QueryRows(Trans) { CommandText = query.SQLStatement };
 			rows.Open();
-			int count = 0;
-			for (; !rows.EOF; rows.MoveNext(), count++)
+			for (; !rows.EOF; rows.MoveNext())
 			{
-				if (count < (_Page - 1) * PageSize || count >= _Page * PageSize) continue;
 				_Wxf.AddNew();
 				var pk = new List<string>();
 				for (int i = 0; i < _Wxf.Columns.Count; i++)
@@ -313,7 +311,8 @@ namespace Ixlelin.Framework.UI
 				_Wxf.Update();
 			}
 			rows.Close();
-			_Pages = (count + PageSize - 1) / Math.Max(PageSize, 1);
+			_Pages = (_Wxf.Rows.Count + PageSize - 1) / Math.Max(PageSize, 1);
+			_Page = Math.Min(_Page, Math.Max(_Pages, 1));
 		}
 
 		internal void Render(HtmlTextWriter w)
@@ -321,7 +320,7 @@ namespace Ixlelin.Framework.UI
 			w.Write("<table class=\"grid\"><tr><th></th>");
 			foreach (var c in _Wxf.Columns) w.Write("<th>" + Html.H(c.Name) + "</th>");
 			w.Write("</tr>");
-			foreach (var row in _Wxf.Rows)
+			foreach (var row in _Wxf.Rows.Skip((_Page - 1) * PageSize).Take(PageSize))
 			{
 				w.Write(row.PK_DATA == Pointer_Value ? "<tr class=\"pointer\" style=\"background:#ffd\"><td>" : "<tr><td>");
 				Html.Button(w, "Pick", "ZZEventArgs", "RETRIEVE:PICKUP", "ZZEventOpts", row.PK_DATA, "ZZEventStatus", "VIEW");
@@ -330,6 +329,7 @@ namespace Ixlelin.Framework.UI
 				w.Write("</tr>");
 			}
 			w.Write("</table><div class=\"pages\">");
+			Html.Hidden(w, Name + "_PAGE", _Page.ToString());
 			for (int page = 1; page <= _Pages; page++)
 				if (page == _Page) w.Write("<b>" + page + "</b>");
 				else Html.Button(w, page.ToString(), Name + "_PAGE", page.ToString());
