@@ -159,10 +159,9 @@ namespace Dot.StreamObject
 				.Select(r => (string)r[0]).ToList();
 		}
 
-		private List<EntityObject> Select(Type type, string where, List<object> args, string orderBy, int top)
+		private List<EntityObject> Select(Type type, List<string> keys, string where, List<object> args, string orderBy, int top)
 		{
 			var columns = Mapping.Columns(type);
-			var keys = KeyColumns(type);
 			string sql = "SELECT " + string.Join(", ", columns.Select(c => Mapping.Quote(c.Value.ColumnName)))
 				+ " FROM " + Mapping.Quote(Mapping.Table(type))
 				+ (where == "" ? "" : " WHERE " + where) + (orderBy == "" ? "" : " ORDER BY " + orderBy)
@@ -184,7 +183,7 @@ namespace Dot.StreamObject
 		{
 			var args = new List<object>();
 			string where = string.Join(" AND ", criteria.Conditions.Select(c => c.Sql(args)).Where(s => s != ""));
-			return Select(criteria.EntityType, where, args, string.Join(", ", criteria.Orders), criteria.Top);
+			return Select(criteria.EntityType, KeyColumns(criteria.EntityType), where, args, string.Join(", ", criteria.Orders), criteria.Top);
 		}
 
 		private static object[] KeyValues(EntityObject entity, List<string> keys)
@@ -219,7 +218,7 @@ namespace Dot.StreamObject
 		{
 			var keys = KeyColumns(entity.GetType());
 			var args = new List<object>();
-			var found = Select(entity.GetType(), KeyWhere(keys, args, KeyValues(entity, keys)), args, "", 1);
+			var found = Select(entity.GetType(), keys, KeyWhere(keys, args, KeyValues(entity, keys)), args, "", 1);
 			entity.Verified = found.Count > 0;
 			if (!entity.Verified) return;
 			foreach (var c in Mapping.Columns(entity.GetType()))
