@@ -298,7 +298,6 @@ namespace Ixlelin.Framework
 
 		public object this[string name]
 		{
-			get { return _Row[name]; }
 			set { _Row[name] = Convert.ToString(value, CultureInfo.InvariantCulture); }
 		}
 

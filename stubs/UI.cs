@@ -366,8 +366,7 @@ namespace Ixlelin.Framework.UI
 		/// <summary>Fills every control, the lookup text and the field picker from the posted values by Name.</summary>
 		public void OnInit(HttpContext objHttpContext)
 		{
-			var inputs = _Form.Objects.Where(o => !(o is WebCaption)).ToList();
-			if (_Lookup != null) inputs.AddRange(new AComponent[] { _Lookup, _Lookup.XWebOption }.Where(o => o != null));
+			var inputs = _Form.Objects.Where(o => !(o is WebCaption)).Concat(new AComponent[] { _Lookup, _Lookup.XWebOption });
 			foreach (var o in inputs) o.Text = objHttpContext.Request[o.Name] ?? "";
 		}
 
@@ -380,14 +379,11 @@ namespace Ixlelin.Framework.UI
 			w.Write("</ul><div class=\"toolbar\">");
 			foreach (var button in _ToolBar) Html.Button(w, button[0], "ZZEventArgs", button[1], "ZZEventStatus", button[2]);
 			w.Write("</div>");
-			if (_Lookup != null)
-			{
-				w.Write("<div class=\"lookup\">");
-				if (_Lookup.XWebOption != null) _Lookup.XWebOption.Render(w, Trans);
-				_Lookup.Render(w, Trans);
-				Html.Button(w, "Search", "ZZEventArgs", "RETRIEVE:LOOKUP", "ZZEventStatus", "VIEW");
-				w.Write("</div>");
-			}
+			w.Write("<div class=\"lookup\">");
+			_Lookup.XWebOption.Render(w, Trans);
+			_Lookup.Render(w, Trans);
+			Html.Button(w, "Search", "ZZEventArgs", "RETRIEVE:LOOKUP", "ZZEventStatus", "VIEW");
+			w.Write("</div>");
 			_Form.Render(w, Trans);
 			foreach (var grid in _Grids) grid.Render(w);
 			foreach (var value in WindowsStatus.Values) Html.Hidden(w, value.Key, value.Value);
