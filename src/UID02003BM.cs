@@ -310,23 +310,23 @@ public class UID02003BM : BLogic
 
 		switch (objEventArgs.UDEF_CODE)
 		{
-			//資料瀏覽
+			//資料瀏覽: USQL_CODE is held to the parent query after this switch, so the lines are browsed by DTL_NDX
 			case "FIRST":		//第一筆
-				objCriteriaRetrieve.OrderBy("USQL_CODE", bZZOrderByAsc);
+				objCriteriaRetrieve.OrderBy("DTL_NDX", bZZOrderByAsc);
 				break;
 			case "LAST":	//最後一筆
-				objCriteriaRetrieve.OrderBy("USQL_CODE", !bZZOrderByAsc);
+				objCriteriaRetrieve.OrderBy("DTL_NDX", !bZZOrderByAsc);
 				break;
 			case "NEXT":	//下一筆
 				if (_Entity.P_DATA == "")
 				{
 					if (bZZOrderByAsc)
 					{
-						objCondition.GreaterThan("USQL_CODE", _Entity.USQL_CODE);
+						objCondition.GreaterThan("DTL_NDX", _Entity.DTL_NDX);
 					}
 					else
 					{
-						objCondition.LessThan("USQL_CODE", _Entity.USQL_CODE);
+						objCondition.LessThan("DTL_NDX", _Entity.DTL_NDX);
 					}
 				}
 				else
@@ -341,19 +341,19 @@ public class UID02003BM : BLogic
 					}
 				}
 				
-				objCriteriaRetrieve.OrderBy("USQL_CODE", bZZOrderByAsc);
+				objCriteriaRetrieve.OrderBy("DTL_NDX", bZZOrderByAsc);
 				break;
 			case "PREV":	//上一筆
 				if (bZZOrderByAsc)
 				{
-					objCondition.LessThan("USQL_CODE", _Entity.USQL_CODE);
+					objCondition.LessThan("DTL_NDX", _Entity.DTL_NDX);
 				}
 				else
 				{
-					objCondition.GreaterThan("USQL_CODE", _Entity.USQL_CODE);
+					objCondition.GreaterThan("DTL_NDX", _Entity.DTL_NDX);
 				}
 								
-				objCriteriaRetrieve.OrderBy("USQL_CODE", !bZZOrderByAsc);
+				objCriteriaRetrieve.OrderBy("DTL_NDX", !bZZOrderByAsc);
 				break;
 			case "CANCEL":	//資料取消
 				objCriteriaRetrieve.OrderBy("USQL_CODE", bZZOrderByAsc);

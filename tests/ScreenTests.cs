@@ -20,16 +20,20 @@ namespace UID02003B.Tests
 
 		static string Code(string page) { return Host.Value(page, "Txt_ZUSQLDTM_USQL_CODE"); }
 
+		static string Line(string page) { return Host.Value(page, "Txt_ZUSQLDTM_DTL_NDX"); }
+
 		[Fact]
-		public void BrowseShowsTheFirstLastAndNextLineAndTellsTheEnds()
+		public void BrowseStepsThroughTheParentQueryLinesAndTellsTheEnds()
 		{
 			Host.FreshDb(Lines);
-			Assert.Equal("A1", Code(Host.Post("RETRIEVE:FIRST", "", "", "")));
-			Assert.Equal("Z9", Code(Host.Post("RETRIEVE:LAST", "", "", "")));
-			Assert.Equal("A1", Code(Host.Post("RETRIEVE:NEXT", "", "", "")));
-			Assert.Equal("A1", Code(Host.Post("RETRIEVE:CANCEL", "Z9", "1", "ADMIN")));
-			Assert.Equal(new[] { "USQL_CODE DataBOF DataBOF" }, Host.Exceptions(Host.Post("RETRIEVE:PREV", "", "", "")));
-			Assert.Equal(new[] { "USQL_CODE DataEOF DataEOF" }, Host.Exceptions(Host.Post("RETRIEVE:NEXT", "", "", "", "ZZPanels", Host.Parent)));
+			Assert.Equal("1", Line(Host.Post("RETRIEVE:FIRST", "", "", "", "ZZPanels", Host.Parent)));
+			Assert.Equal("8", Line(Host.Post("RETRIEVE:LAST", "", "", "", "ZZPanels", Host.Parent)));
+			var page = Host.Post("RETRIEVE:NEXT", "QID02003B", "3", "ADMIN", "ZZPanels", Host.Parent);
+			Assert.Equal("QID02003B 4", Code(page) + " " + Line(page));
+			Assert.Equal("2", Line(Host.Post("RETRIEVE:PREV", "QID02003B", "3", "ADMIN", "ZZPanels", Host.Parent)));
+			Assert.Equal("1", Line(Host.Post("RETRIEVE:CANCEL", "QID02003B", "5", "ADMIN", "ZZPanels", Host.Parent)));
+			Assert.Equal(new[] { "USQL_CODE DataBOF DataBOF" }, Host.Exceptions(Host.Post("RETRIEVE:PREV", "QID02003B", "1", "ADMIN", "ZZPanels", Host.Parent)));
+			Assert.Equal(new[] { "USQL_CODE DataEOF DataEOF" }, Host.Exceptions(Host.Post("RETRIEVE:NEXT", "QID02003B", "8", "ADMIN", "ZZPanels", Host.Parent)));
 			Host.Execute("DELETE FROM ZUSQLDTM");
 			Assert.Equal(new[] { "USQL_CODE DataBlank DataBlank" }, Host.Exceptions(Host.Post("RETRIEVE:FIRST", "", "", "")));
 		}
