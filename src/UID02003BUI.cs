@@ -299,8 +299,8 @@ namespace Ixlelin.UserPanel
 			}
 			catch (LogisticException ae)
 			{
-				// Business exceptions are shown to the user. Any other exception is only logged,
-				// so the page renders with no error message.
+				// Business exceptions are shown to the user. Any other exception is logged and
+				// shown as a SystemError, so a failed handler is not taken for a success.
 				_UID02003BV.Exceptions.Add (ae) ;
 				ZZTrace.Error(ZFILE_NAME, ae);
 				// A failed rollback is logged and swallowed, so Close in finally still runs.
@@ -313,11 +313,13 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception e2)
 			{
+				_UID02003BV.Exceptions.Add (new LogisticException("UID02003B", "SystemError", e2.Message)) ;
 				ZZTrace.Error(ZFILE_NAME, e2);	
 				try {
 					Trans.RollBack ( );
 				}
-				catch (Exception){
+				catch (Exception e1){
+					ZZTrace.Error(ZFILE_NAME, e1);
 				}
 			}
 			finally

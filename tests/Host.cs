@@ -106,8 +106,8 @@ namespace UID02003B.Tests
 
 		public static List<string> Exceptions(string page)
 		{
-			var list = Regex.Match(page, "<ul class=\"exceptions\">(.*?)</ul>").Groups[1].Value;
-			return Regex.Matches(list, "<li>(.*?)</li>").Cast<Match>().Select(m => HttpUtility.HtmlDecode(m.Groups[1].Value).Trim()).ToList();
+			var list = Regex.Match(page, "<ul class=\"exceptions\">(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
+			return Regex.Matches(list, "<li>(.*?)</li>", RegexOptions.Singleline).Cast<Match>().Select(m => HttpUtility.HtmlDecode(m.Groups[1].Value).Trim()).ToList();
 		}
 
 		public static int GridRows(string page)

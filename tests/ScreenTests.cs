@@ -115,15 +115,17 @@ namespace UID02003B.Tests
 			Assert.Equal("ALIAS_NAME|Alias|ADMIN|1", Host.Column("SELECT COLUMN_NAME || '|' || ALIAS_NAME || '|' || ZCHG_USER || '|' || (ZCHG_DATE IS NOT NULL)"
 				+ " FROM ZUSQLDTM WHERE USQL_CODE = 'A1'").Single());
 			Assert.Equal(new[] { "USQL_CODE DataNotFd" }, Host.Exceptions(Host.Post("UPDATE", "A1", "9", "ADMIN", Fields("ZUSQLDTM", "lbl_ALIAS_NAME"))));
+			Host.Execute("CREATE TRIGGER NoSave BEFORE UPDATE ON ZUSQLDTM BEGIN SELECT RAISE(ABORT, 'disk full'); END;");
+			Assert.StartsWith("UID02003B SystemError", Host.Exceptions(Host.Post("UPDATE", "A1", "1", "ADMIN", Fields("ZUSQLDTM", "lbl_ALIAS_NAME"))).Single());
 		}
 
 		[Fact]
 		public void DeleteRemovesTheLineAndShowsTheNext()
 		{
-			Host.FreshDb(Lines);
-			var page = Host.Post("DELETE", "A1", "1", "ADMIN");
-			Assert.Empty(Host.Column("SELECT 1 FROM ZUSQLDTM WHERE USQL_CODE = 'A1'"));
-			Assert.Equal("QID02003B", Code(page));
+			Host.FreshDb();
+			var page = Host.Post("DELETE", "QID02003B", "3", "ADMIN", "ZZPanels", Host.Parent);
+			Assert.Empty(Host.Column("SELECT 1 FROM ZUSQLDTM WHERE DTL_NDX = 3"));
+			Assert.Equal("4", Line(page));
 		}
 
 		[Fact]
