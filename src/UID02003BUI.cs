@@ -82,7 +82,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"]  = "USQL_CODE";
 
 					_UID02003BV.ZZPanels["UID02003B","lookup"] = _UID02003BV.ZZLookup;
-					_UID02003BV.ZZPanels["UID02003B","column"] = _UID02003BV.ZZLookup;
+					_UID02003BV.ZZPanels["UID02003B","column"] = _UID02003BV.ZZWebOption;
 
 				}	
 

@@ -60,6 +60,7 @@ namespace UID02003B.Tests
 			Assert.Equal("8", Host.Value(page, "Txt_ZUSQLDTM_DTL_NDX"));
 			page = Host.Post("RETRIEVE:LOOKUP", "", "", "", "Txt_Quick_Field", "", "Txt_Quick_Text", "Z9");
 			Assert.Equal("Z9", Code(page));
+			Assert.Contains(Host.Panels("UID02003B.column="), Host.Value(page, "ZZPanels").Split('|'));
 		}
 
 		[Fact]
