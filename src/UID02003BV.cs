@@ -521,15 +521,15 @@ namespace Ixlelin.UserPanel
 
             AComponent objElect;
             // One extra control is made for each user-defined field row. A "D" type gives a date
-            // box. A CDF_CODE of "L" or "N" gives a check box or a number box. Anything else gives
+            // box. An "L" or "N" type gives a check box or a number box. Anything else gives
             // a text box.
             foreach (VContexts objCDF in Cdf.ZZCDFS)
             {
                 if (objCDF.getValue("CDF_TP_CODE") == "D")
                     objElect = new WebDateBox();
-                else if (objCDF.getValue("CDF_CODE") == "L")
+                else if (objCDF.getValue("CDF_TP_CODE") == "L")
                     objElect = new WebCheckBox();
-                else if (objCDF.getValue("CDF_CODE") == "N")
+                else if (objCDF.getValue("CDF_TP_CODE") == "N")
                     objElect = new WebFloatBox();
                 else
                     objElect = new WebTextBox();
