@@ -677,6 +677,7 @@ public class UID02003BM : BLogic
 		objCondition.Equals("USQL_CODE", _Entity.USQL_CODE);
 		objCondition.Equals("DTL_NDX", _Entity.DTL_NDX);
 		objCondition.Equals("LOGON_ID", _Entity.LOGON_ID);
+        _DataPermission.TABLE_NAME    	= "ZUSQLDTM";
 		_DataPermission.UpdateCondition(objCondition);
 		
 		EntityObject objEntityObject = Trans.RetrieveEntity(objRetrieveEntity);
