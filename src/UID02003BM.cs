@@ -228,7 +228,7 @@ public class UID02003BM : BLogic
 		
 		QueryRows objQueryRows = new QueryRows(Trans);
 		objQueryRows.CommandText = objZZQLite.SQLStatement;
-		objQueryRows.Top = 10;
+		objQueryRows.Top = objEventArgs.Top;
 		objQueryRows.Open();
 		
 		Wxf objWxf = new Wxf();

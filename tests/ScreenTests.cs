@@ -141,14 +141,15 @@ namespace UID02003B.Tests
 		[Fact]
 		public void SearchListsTheQueryRowsThatMatchWithTheirKeys()
 		{
-			Host.FreshDb();
+			Host.FreshDb(PageTests.MoreLines);
 			var model = new UID02003BM { Trans = new StreamContext(ZZGeneral.DbName()), ZZLiveBlock = Host.Admin, ZZLOGON_ID = "ADMIN" };
 			model.Initialize();
 			var args = new XEventArgs { Top = 20 };
 			args.Data["T1"] = "ZUSQLDTM.COLUMN_NAME";
 			args.Data["V1"] = "NAME";
 			var rows = model.Search(args, new UID02003BE()).Wxf.Rows;
-			Assert.Equal(new[] { "TABLE_NAME", "COLUMN_NAME", "ALIAS_NAME" }, rows.Select(r => r["COLUMN_NAME"]));
+			Assert.Equal(15, rows.Count);
+			Assert.Equal(new[] { "TABLE_NAME", "COLUMN_NAME", "ALIAS_NAME" }, rows.Take(3).Select(r => r["COLUMN_NAME"]));
 			Assert.Equal(Host.Panels("USQL_CODE=QID02003B", "DTL_NDX=4", "LOGON_ID=ADMIN"), rows[0].PK_DATA);
 		}
 
