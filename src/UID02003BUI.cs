@@ -16,16 +16,12 @@ namespace Ixlelin.UserPanel
 	public class UID02003BUI : BaseAction
 	{
 		private const string ZFILE_NAME = "UID02003BC";
-		private const string IXLELIN_EDITION ="MIN";
 		
 		XEventArgs _XEventArgs = new XEventArgs();
 		UID02003BM _UID02003BM = new UID02003BM();
 
-		Ixlelin.Framework.UI.WebLookup objWebLookup = new Ixlelin.Framework.UI.WebLookup();
-		Ixlelin.Framework.UI.WebOption objWebOption = new Ixlelin.Framework.UI.WebOption();
 		Ixlelin.Framework.UI.WebCellsPanel oWebWxfPanel= new Ixlelin.Framework.UI.WebCellsPanel();
 
-		Ixlelin.Framework.ZZCaptions _Captions = new ZZCaptions();
 		UID02003BV _UID02003BV = new UID02003BV();
 
 		public UID02003BUI()
@@ -337,7 +333,6 @@ namespace Ixlelin.UserPanel
 		public override void OnInit(System.Web.HttpContext objHttpContext)
 		{
 			_UID02003BV.OnInit(objHttpContext);
-			DbName = _UID02003BV.DbName; 
 			DbName = _UID02003BV.DbName; 
 			ZZEventArgs = _UID02003BV.ZZEventArgs; 
 			ZZVIEW_STATUS_CODE = _UID02003BV.ZZVIEW_STATUS_CODE; 
