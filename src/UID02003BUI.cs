@@ -54,19 +54,19 @@ namespace Ixlelin.UserPanel
 						// ";ZUSQLDTM.USQL_CODE;ZUSQLDTM.DTL_NDX;...". Only the column list is sent
 						// here, while the panel store keeps the marker, so ACTIVETAB brings back
 						// the any-column mode.
-						String table_code ;
-						table_code = "";
-					      	table_code += ";ZUSQLDTM.USQL_CODE";
-					      	table_code += ";ZUSQLDTM.DTL_NDX";
-					      	table_code += ";ZUSQLDTM.LOGON_ID";
-      						table_code += ";ZUSQLDTM.TABLE_NAME";
-				      		table_code += ";ZUSQLDTM.COLUMN_NAME";
-				      		table_code += ";ZUSQLDTM.ALIAS_NAME";
-				      		table_code += ";ZUSQLDTM.LABEL_ID";
-				      		table_code += ";ZUSQLDTM.STATUS_CODE";
+						String fieldLOK ;
+						fieldLOK = "";
+					      	fieldLOK += ";ZUSQLDTM.USQL_CODE";
+					      	fieldLOK += ";ZUSQLDTM.DTL_NDX";
+					      	fieldLOK += ";ZUSQLDTM.LOGON_ID";
+      						fieldLOK += ";ZUSQLDTM.TABLE_NAME";
+				      		fieldLOK += ";ZUSQLDTM.COLUMN_NAME";
+				      		fieldLOK += ";ZUSQLDTM.ALIAS_NAME";
+				      		fieldLOK += ";ZUSQLDTM.LABEL_ID";
+				      		fieldLOK += ";ZUSQLDTM.STATUS_CODE";
 
 						_XEventArgs.Data["LOOKUP_DATA"]  = _UID02003BV.ZZLookup;
-						_XEventArgs.Data["LOOKUP_COLUMN_NAME"]  = table_code;
+						_XEventArgs.Data["LOOKUP_COLUMN_NAME"]  = fieldLOK;
 
 						_UID02003BV.ZZPanels["UID02003B","lookup"] = _UID02003BV.ZZLookup;
 						_UID02003BV.ZZPanels["UID02003B","column"] = "ZZLOOKUP_ANY_COLUMN";
