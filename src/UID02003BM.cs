@@ -2,7 +2,6 @@ namespace Ixlelin.UserPanel
 {
 	using System;
 	using System.Collections.Generic;
-	using System.Data;
 
 	using Dot.StreamObject;
 	using Ixlelin.Framework;
@@ -18,7 +17,6 @@ namespace Ixlelin.UserPanel
 public class UID02003BM : BLogic
 {
 	private const string ZFILE_NAME = "UID02003BM";
-	private const string IXLELIN_EDITION = "MIN";
 
 	private CriteriaRetrieve	objRetrieveEntity;
 	private List<EntityObject> 	objEntityContainer;
@@ -465,7 +463,7 @@ public class UID02003BM : BLogic
 		}
 		else
 		{
-			ZUSQLDTMEntity or = (ZUSQLDTMEntity)ors[0];
+			ZUSQLDTMEntity or = ors[0];
 				
 			ZZTrace.IXLELIN_DEBUG_LOG = true;
 
@@ -822,7 +820,7 @@ public class UID02003BM : BLogic
 	}	
 	
 	//自訂函數--依各專案不同寫入：這是配合部份程序型態而多出UserDefine指令執行而設計的，若無此需求亦可刪除或是置之不理
-	public UID02003BE UserDefine(XEventArgs cMethod, UID02003BE _Entity)
+	public UID02003BE UserDefine(XEventArgs objEventArgs, UID02003BE _Entity)
 	{
 		return _Entity;
 	}
