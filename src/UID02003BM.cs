@@ -544,8 +544,6 @@ public class UID02003BM : BLogic
 		
 		//建立一個 entity object
 		ZUSQLDTMEntity ne = new ZUSQLDTMEntity();
-		ZZHDKeyLib objZZHDKeyLib = new ZZHDKeyLib();
-		objZZHDKeyLib.Trans = Trans;
 
 		//只要有Primary Key相關欄位就須先設定（如下例）
 		ne.USQL_CODE = _Entity.USQL_CODE;

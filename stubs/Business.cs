@@ -1,7 +1,7 @@
 // Stand-in for the outside framework's business layer (namespaces Ixlelin.Framework.Business and
 // Ixlelin.Framework.Metadata): rights, user security, settings, defaults, options, extra fields,
 // stored queries, the panel store and the toolbar, each read from the stubs tables on SQLite.
-// The row-level conditions of ZZDataPermission, XDepend, ZZBTNS and ZZHDKeyLib are plain stand-ins.
+// The row-level conditions of ZZDataPermission, XDepend and ZZBTNS are plain stand-ins.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -142,12 +142,6 @@ namespace Ixlelin.Framework.Business
 		public WebBTNS BTNS { get; private set; }
 
 		public void Process() { }
-	}
-
-	/// <summary>Plain stand-in for the key generator, which the screen never calls.</summary>
-	public class ZZHDKeyLib
-	{
-		public StreamContext Trans { get; set; }
 	}
 
 	/// <summary>The panel store posted as ZZPanels.</summary>
