@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Web;
 using System.Web.UI;
 
@@ -46,8 +45,6 @@ namespace Ixlelin.UserPanel
         private XConvert          _Convert            = new XConvert();
         private ZZCaptions        _Captions           = new ZZCaptions();
         private ZZDocsPermission  _DocsPermission     = new ZZDocsPermission();
-
-        private XEventArgs     objXEventArgs      = new XEventArgs();
 
         private XStatus _STATUS_DATA      = new XStatus();
         private WebLookup _WebLookup        = new WebLookup();
@@ -180,8 +177,6 @@ namespace Ixlelin.UserPanel
         public void OnInit(HttpContext objHttpContext)
         {
             //-----START Control Init-----------------------
-            UID_CODE = "UID02003B";
-
             DbName = ZZGeneral.DbName();
 
             _STATUS_DATA.OnInit(objHttpContext);
@@ -212,7 +207,6 @@ namespace Ixlelin.UserPanel
             _Convert.ZZLiveBlock = this.ZZLiveBlock;
             _Convert.Trans = Trans;
             //-----Init Captions Section ------------------------
-            _Captions = new ZZCaptions();
             _Captions.DbName = this.DbName;
             //-----Init DocsPermission Section ------------------------
             _DocsPermission.Trans = Trans;
@@ -650,7 +644,6 @@ namespace Ixlelin.UserPanel
                 objZUSQLDTM_XUID_CODE.Text = "UID02003B";
                 oXForm.AuthObject(objZUSQLDTM_XUID_CODE);
             //-----END XUID_CODE Section -----------------
-            String lbl_DEPENDS = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
 
             // Dependencies are read only after every control, extra fields included, has been
             // added. This lets them refer to any of those controls.
@@ -718,9 +711,6 @@ namespace Ixlelin.UserPanel
             objZZBTNS.DATA_STATUS_CODE = _UID02003BEntity.DATA_STATUS_CODE;
 
             objZZBTNS.Process();
-            if (objZZBTNS.BTNS != null)
-            {
-            }
             //.............PRINT Toolbar.......................
 
             ZZBTNS objPZZBTNS = new ZZBTNS();
@@ -732,9 +722,6 @@ namespace Ixlelin.UserPanel
             objPZZBTNS.DATA_STATUS_CODE = _UID02003BEntity.DATA_STATUS_CODE;
 
             objPZZBTNS.Process();
-            if (objPZZBTNS.BTNS != null)
-            {
-            }
 
 
             oWindow.AddToolBar(objWebBTNS);

@@ -139,7 +139,6 @@ namespace Ixlelin.Framework.Business
 		public string DATA_STATUS_CODE { get; set; } = "";
 		public string VIEW_STAGEU_CODE { get; set; } = "";
 		public StreamContext Trans { get; set; }
-		public WebBTNS BTNS { get; private set; }
 
 		public void Process() { }
 	}
