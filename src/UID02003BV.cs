@@ -288,7 +288,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_USQL_CODE.Decimal_Point = 0;
             objZUSQLDTM_USQL_CODE.STATUS_CODE = "";
             objZUSQLDTM_USQL_CODE.Compulsory = true;
-            objZUSQLDTM_USQL_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_USQL_CODE"); ;
+            objZUSQLDTM_USQL_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_USQL_CODE");
             objZUSQLDTM_USQL_CODE.COLSPAN = 1;
             objZUSQLDTM_USQL_CODE.ROWSPAN = 1;
             // Index sets the field order on the form. The gaps of 1000 (109000, 110000, and so on)
@@ -310,7 +310,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_DTL_NDX.Decimal_Point = 0;
             objZUSQLDTM_DTL_NDX.STATUS_CODE = "";
             objZUSQLDTM_DTL_NDX.Compulsory = false;
-            objZUSQLDTM_DTL_NDX.Caption = _Captions.Caption(UID_CODE, "lbl_DTL_NDX"); ;
+            objZUSQLDTM_DTL_NDX.Caption = _Captions.Caption(UID_CODE, "lbl_DTL_NDX");
             objZUSQLDTM_DTL_NDX.COLSPAN = 1;
             objZUSQLDTM_DTL_NDX.ROWSPAN = 1;
             objZUSQLDTM_DTL_NDX.Index = 110000;
@@ -328,7 +328,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_LOGON_ID.Decimal_Point = 0;
             objZUSQLDTM_LOGON_ID.STATUS_CODE = "";
             objZUSQLDTM_LOGON_ID.Compulsory = true;
-            objZUSQLDTM_LOGON_ID.Caption = _Captions.Caption(UID_CODE, "lbl_LOGON_ID"); ;
+            objZUSQLDTM_LOGON_ID.Caption = _Captions.Caption(UID_CODE, "lbl_LOGON_ID");
             objZUSQLDTM_LOGON_ID.COLSPAN = 1;
             objZUSQLDTM_LOGON_ID.ROWSPAN = 1;
             objZUSQLDTM_LOGON_ID.Index = 111000;
@@ -346,7 +346,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_ACTIVE_BIT.Decimal_Point = 0;
             objZUSQLDTM_ACTIVE_BIT.STATUS_CODE = "ADDNEW,UPDATE";
             objZUSQLDTM_ACTIVE_BIT.Compulsory = true;
-            objZUSQLDTM_ACTIVE_BIT.Caption = _Captions.Caption(UID_CODE, "lbl_ACTIVE_BIT"); ;
+            objZUSQLDTM_ACTIVE_BIT.Caption = _Captions.Caption(UID_CODE, "lbl_ACTIVE_BIT");
             objZUSQLDTM_ACTIVE_BIT.COLSPAN = 1;
             objZUSQLDTM_ACTIVE_BIT.ROWSPAN = 1;
             objZUSQLDTM_ACTIVE_BIT.Index = 112000;
@@ -364,7 +364,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_TABLE_NAME.Decimal_Point = 0;
             objZUSQLDTM_TABLE_NAME.STATUS_CODE = "";
             objZUSQLDTM_TABLE_NAME.Compulsory = true;
-            objZUSQLDTM_TABLE_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_TABLE_NAME"); ;
+            objZUSQLDTM_TABLE_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_TABLE_NAME");
             objZUSQLDTM_TABLE_NAME.COLSPAN = 1;
             objZUSQLDTM_TABLE_NAME.ROWSPAN = 1;
             objZUSQLDTM_TABLE_NAME.Index = 113000;
@@ -382,9 +382,8 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_TABLE_NAMEBrw.Data_Viewer = "";
 
             objZUSQLDTM_TABLE_NAMEBrw.ACTIVE_FIELD = "ZUDATCDM.TABLE_NAME";
-            objZUSQLDTM_TABLE_NAME.OnBlurEvents = "RefreshData('BXD20177A','XREF','Txt_ZUSQLDTM_TABLE_NAME');";
             objZUSQLDTM_TABLE_NAME.OnBlurEvents = "RefreshData('BXD20177A','VIEW','Txt_ZUSQLDTM_TABLE_NAME');";
-            objZUSQLDTM_TABLE_NAME.UGET_CODE = "BXD20177A"; ;
+            objZUSQLDTM_TABLE_NAME.UGET_CODE = "BXD20177A";
 
             // TABLE_NAME01 is filled from the entity. Its COLSPAN of 4 lets the longer
             // 40-character text share the row with the 12-character table code.
@@ -395,7 +394,7 @@ namespace Ixlelin.UserPanel
             objVARIABLE_TABLE_NAME01.Decimal_Point = 0;
             objVARIABLE_TABLE_NAME01.STATUS_CODE = "";
             objVARIABLE_TABLE_NAME01.Compulsory = false;
-            objVARIABLE_TABLE_NAME01.Caption = _Captions.Caption(UID_CODE, "lbl_TABLE_NAME01"); ;
+            objVARIABLE_TABLE_NAME01.Caption = _Captions.Caption(UID_CODE, "lbl_TABLE_NAME01");
             objVARIABLE_TABLE_NAME01.COLSPAN = 4;
             objVARIABLE_TABLE_NAME01.ROWSPAN = 1;
             objVARIABLE_TABLE_NAME01.Index = 114000;
@@ -413,7 +412,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_COLUMN_NAME.Decimal_Point = 0;
             objZUSQLDTM_COLUMN_NAME.STATUS_CODE = "";
             objZUSQLDTM_COLUMN_NAME.Compulsory = true;
-            objZUSQLDTM_COLUMN_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_COLUMN_NAME"); ;
+            objZUSQLDTM_COLUMN_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_COLUMN_NAME");
             objZUSQLDTM_COLUMN_NAME.COLSPAN = 1;
             objZUSQLDTM_COLUMN_NAME.ROWSPAN = 1;
             objZUSQLDTM_COLUMN_NAME.Index = 115000;
@@ -431,7 +430,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_ALIAS_NAME.Decimal_Point = 0;
             objZUSQLDTM_ALIAS_NAME.STATUS_CODE = "";
             objZUSQLDTM_ALIAS_NAME.Compulsory = false;
-            objZUSQLDTM_ALIAS_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_ALIAS_NAME"); ;
+            objZUSQLDTM_ALIAS_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_ALIAS_NAME");
             objZUSQLDTM_ALIAS_NAME.COLSPAN = 1;
             objZUSQLDTM_ALIAS_NAME.ROWSPAN = 1;
             objZUSQLDTM_ALIAS_NAME.Index = 116000;
@@ -449,7 +448,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_LABEL_ID.Decimal_Point = 0;
             objZUSQLDTM_LABEL_ID.STATUS_CODE = "";
             objZUSQLDTM_LABEL_ID.Compulsory = true;
-            objZUSQLDTM_LABEL_ID.Caption = _Captions.Caption(UID_CODE, "lbl_LABEL_ID"); ;
+            objZUSQLDTM_LABEL_ID.Caption = _Captions.Caption(UID_CODE, "lbl_LABEL_ID");
             objZUSQLDTM_LABEL_ID.COLSPAN = 1;
             objZUSQLDTM_LABEL_ID.ROWSPAN = 1;
             objZUSQLDTM_LABEL_ID.Index = 117000;
@@ -466,9 +465,8 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_LABEL_IDBrw.Data_Viewer = "";
 
             objZUSQLDTM_LABEL_IDBrw.ACTIVE_FIELD = "ZULABELM.LABEL_ID";
-            objZUSQLDTM_LABEL_ID.OnBlurEvents = "RefreshData('LABEL_ID','XREF','Txt_ZUSQLDTM_LABEL_ID');";
             objZUSQLDTM_LABEL_ID.OnBlurEvents = "RefreshData('BXD20178A','VIEW','Txt_ZUSQLDTM_LABEL_ID');";
-            objZUSQLDTM_LABEL_ID.UGET_CODE = "LABEL_ID"; ;
+            objZUSQLDTM_LABEL_ID.UGET_CODE = "LABEL_ID";
 
             objVARIABLE_LANG_NAME.Name = "Txt_VARIABLE_LANG_NAME";
             objVARIABLE_LANG_NAME.OnBlurEvents = "";
@@ -477,7 +475,7 @@ namespace Ixlelin.UserPanel
             objVARIABLE_LANG_NAME.Decimal_Point = 0;
             objVARIABLE_LANG_NAME.STATUS_CODE = "";
             objVARIABLE_LANG_NAME.Compulsory = false;
-            objVARIABLE_LANG_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_LANG_NAME"); ;
+            objVARIABLE_LANG_NAME.Caption = _Captions.Caption(UID_CODE, "lbl_LANG_NAME");
             objVARIABLE_LANG_NAME.COLSPAN = 4;
             objVARIABLE_LANG_NAME.ROWSPAN = 1;
             objVARIABLE_LANG_NAME.Index = 118000;
@@ -495,7 +493,7 @@ namespace Ixlelin.UserPanel
             objZUSQLDTM_STATUS_CODE.Decimal_Point = 0;
             objZUSQLDTM_STATUS_CODE.STATUS_CODE = "";
             objZUSQLDTM_STATUS_CODE.Compulsory = false;
-            objZUSQLDTM_STATUS_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_STATUS_CODE"); ;
+            objZUSQLDTM_STATUS_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_STATUS_CODE");
             objZUSQLDTM_STATUS_CODE.COLSPAN = 1;
             objZUSQLDTM_STATUS_CODE.ROWSPAN = 1;
             objZUSQLDTM_STATUS_CODE.Index = 119000;
