@@ -182,7 +182,7 @@ namespace Ixlelin.UserPanel
             _STATUS_DATA.OnInit(objHttpContext);
 
             _STATUS_DATA["ZZXUID_CODE"] = this.UID_CODE;
-            // The grid's USQL_CODE at 601 uses this same query code. Change both together.
+            // The grid's USQL_CODE, set further down, uses this same query code. Change both together.
             _STATUS_DATA["ZZUSQL_CODE"] = "QID02003B";
 
             ZZEventOpts = _STATUS_DATA["ZZEventOpts"];
@@ -638,8 +638,8 @@ namespace Ixlelin.UserPanel
                 objZUSQLDTM_XUID_CODE.NEW_LINE = true;
                 objZUSQLDTM_XUID_CODE.Name = "Txt_ZUSQLDTM_XUID_CODE";
                 objZUSQLDTM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-                // The screen code is set as fixed text and is added whatever the user's rights.
-                objZUSQLDTM_XUID_CODE.Text = "UID02003B";
+                // The screen code is shown as text and is added whatever the user's rights.
+                objZUSQLDTM_XUID_CODE.Text = UID_CODE;
                 oXForm.AuthObject(objZUSQLDTM_XUID_CODE);
             //-----END XUID_CODE Section -----------------
 
@@ -793,7 +793,7 @@ namespace Ixlelin.UserPanel
 
             //-----Render Window-----------------------
             oWindow.WindowsStatus = _STATUS_DATA;
-            oWindow.UID_CODE = "UID02003B";
+            oWindow.UID_CODE = UID_CODE;
             oWindow.Template = "";
             oWindow.Trans = Trans;
 
